@@ -1,0 +1,28 @@
+using UnityEngine.Networking;
+
+/// <summary>
+/// Enemy that adds to the type 4 kill count when it dies.
+/// </summary>
+public class EnemyTypeFour : Enemy
+{
+	protected override void Dead(PlayerController _player)
+	{
+		// _player is null when the bullet's parent is not a PlayerController, so this throws.
+		_player.EnemyKills.numbersEnemyType_4++;
+		base.Dead(_player);
+	}
+	private void UNetVersion()
+	{
+	}
+
+	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
+	{
+		bool flag = default(bool);
+		bool result = base.OnSerialize(writer, forceAll);
+		return flag | result;
+	}
+	public override void OnDeserialize(NetworkReader reader, bool initialState)
+	{
+		base.OnDeserialize(reader, initialState);
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OnClickMapPlayer : MonoBehaviour {
+
+	public void ClickMapPlayer()
+	{
+		Infor.stateCreateBoard = CreateBoardStates.MapPlayer;
+	}
+}
