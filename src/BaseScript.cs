@@ -6,6 +6,8 @@ public class BaseScript : GARLAVIOTankBase {
 	private tk2dSpriteAnimator anim;
 	private BoxCollider2D BoxCol;
 
+	private static int kRpcRpcBaseToDead;
+
 	// Use this for initialization
 	void Start () {
 		this.anim = GetComponent<tk2dSpriteAnimator>();
@@ -31,5 +33,43 @@ public class BaseScript : GARLAVIOTankBase {
 	[ClientRpc]
 	void RpcBaseToDead () {
 		GameData.Instate.GameOver();
+	}
+
+	private void UNetVersion()
+	{
+	}
+
+	protected static void InvokeRpcRpcBaseToDead(NetworkBehaviour obj, NetworkReader reader)
+	{
+		if (!NetworkClient.active)
+		{
+			Debug.LogError("RPC RpcBaseToDead called on server.");
+		}
+		else
+		{
+			((BaseScript)(object)obj).RpcBaseToDead();
+		}
+	}
+
+	public void CallRpcBaseToDead()
+	{
+		if (!NetworkServer.active)
+		{
+			Debug.LogError("RPC Function RpcBaseToDead called on client.");
+			return;
+		}
+		NetworkWriter networkWriter = new NetworkWriter();
+		networkWriter.Write((short)0);
+		networkWriter.Write((short)2);
+		networkWriter.WritePackedUInt32((uint)kRpcRpcBaseToDead);
+		networkWriter.Write(GetComponent<NetworkIdentity>().netId);
+		SendRPCInternal(networkWriter, 0, "RpcBaseToDead");
+	}
+
+	static BaseScript()
+	{
+		kRpcRpcBaseToDead = -1113658543;
+		NetworkBehaviour.RegisterRpcDelegate(typeof(BaseScript), kRpcRpcBaseToDead, InvokeRpcRpcBaseToDead);
+		NetworkCRC.RegisterBehaviour("BaseScript", 0);
 	}
 }

@@ -18,6 +18,29 @@ public class BrickParent : NetworkBehaviour
         {
             return;
         }
+        // The shovel: a player's restores the base wall, an enemy's takes it away.
+        ItemSingleton.Instance.useItemStrong += SpawnWall;
+        GameData.Instate.StrongBaseByEnemyNotification += RemoveWall;
+        SpawnWall();
+    }
+
+    void OnDestroy()
+    {
+        ItemSingleton.Instance.useItemStrong -= SpawnWall;
+        GameData.Instate.StrongBaseByEnemyNotification -= RemoveWall;
+    }
+
+    void RemoveWall()
+    {
+        foreach (Transform old in transform)
+        {
+            NetworkServer.Destroy(old.gameObject);
+        }
+    }
+
+    void SpawnWall()
+    {
+        RemoveWall();
         for (int i = 0; i < brick.Count; i++)
         {
             var obj = Instantiate(brick[i], Vector3.zero, Quaternion.identity) as GameObject;

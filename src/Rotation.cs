@@ -7,7 +7,7 @@ public static class Rotation
 {
 
     //Khi sử dụng bộ này sẽ gán cho hướng đi Euler(0f, 0f, 0f);
-    public static void Up(this Quaternion value)
+    public static void Up(ref this Quaternion value)
     {
         // Up is z 0°. The direction states use the same convention: Down 180°, Left 90°, Right
         // -90°.
@@ -15,13 +15,13 @@ public static class Rotation
     }
 
     //Khi sử dụng bộ này sẽ gán cho hướng đi Euler(0f, 0f, 180f);
-    public static void Down(this Quaternion value)
+    public static void Down(ref this Quaternion value)
     {
         value = Quaternion.Euler(0f, 0f, 180f);
     }
 
     //Khi sử dụng bộ này sẽ gán cho hướng đi Euler(0f, 0f, 90f);
-    public static void Left(this Quaternion value)
+    public static void Left(ref this Quaternion value)
     {
         value = Quaternion.Euler(0f, 0f, 90f);
     }
@@ -29,7 +29,7 @@ public static class Rotation
 
     //Khi sử dụng bộ này sẽ gán cho hướng đi Euler(0f, 0f, -90f);
 
-    public static void Right(this Quaternion value)
+    public static void Right(ref this Quaternion value)
     {
         value = Quaternion.Euler(0f, 0f, -90f);
     }

@@ -16,7 +16,7 @@ using UIDisconnect;
 [RequireComponent(typeof(EventHandler))]
 public class MultiplayerManager : NetworkLobbyManager
 {
-    private NetworkAddress network = null;
+    private NetworkAddress network = new NetworkAddress();
     private List<Transform> players = new List<Transform>();
     private List<tk2dCameraAnchor> lobbyPlayers = new List<tk2dCameraAnchor>();
     /// <summary>
@@ -248,6 +248,7 @@ public class MultiplayerManager : NetworkLobbyManager
         // Records each game player as its scene loads; the replay, menu and level-select paths all
         // rely on this list.
         players.Add(gamePlayer.transform);
+        gamePlayer.transform.position = pos[lobbyPlayer.GetComponent<NetworkLobbyPlayer>().slot];
         return base.OnLobbyServerSceneLoadedForPlayer(lobbyPlayer, gamePlayer);
     }
     public override void OnLobbyClientSceneChanged(NetworkConnection conn)

@@ -46,5 +46,23 @@ namespace GameUI.SelectLevel
         public string categoryName = string.Empty;
         public Sprite categoryImage;
         public int catagoryID;
+        public int numberLevel;
+        private int currentPage;
+
+        public int Id
+        {
+            get { return catagoryID; }
+        }
+
+        public int NumberLevel
+        {
+            get { return numberLevel; }
+        }
+
+        public int CurrentPage
+        {
+            get { return currentPage; }
+            set { currentPage = value; }
+        }
     }
 }
