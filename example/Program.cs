@@ -41,7 +41,7 @@ public static class Program
         var seen = new HashSet<Enemy>();
         int life = GameData.Instate.Life, star = player.Star;
         string direction = "Up";
-        for (int frame = 0; frame < 30 * 180 && !over; frame++)
+        for (int frame = 0; frame < 30 * 180 && !over && !EngineHost.QuitRequested; frame++)
         {
             // Each second, head for the nearest enemy along the longer axis; up while there is none.
             Enemy target = EngineHost.FindAll<Enemy>().OrderBy(e => Math.Abs(e.transform.position.x - player.transform.position.x) + Math.Abs(e.transform.position.y - player.transform.position.y)).FirstOrDefault();

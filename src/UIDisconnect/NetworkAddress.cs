@@ -33,8 +33,13 @@ public class NetworkAddress
         {
             string host = null;
             Task<UdpReceiveResult> receive = listener.ReceiveAsync();
-            if (await Task.WhenAny(receive, Task.Delay(ListenMilliseconds)) == receive && receive.Status == TaskStatus.RanToCompletion)
+            if (await Task.WhenAny(receive, Task.Delay(ListenMilliseconds)) == receive)
             {
+                if (receive.Status != TaskStatus.RanToCompletion)
+                {
+                    // The listener was closed (BackToMenu): the search is given up, so nothing hosts.
+                    return;
+                }
                 host = receive.Result.RemoteEndPoint.Address.ToString();
             }
             listener.Close();
