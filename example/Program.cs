@@ -18,13 +18,7 @@ public static class Program
         Scenes.Until(() => SceneManager.GetActiveScene().name == "HomeScreen");
         Scenes.Frames(2);
 
-        Scenes.Find<MultiplayerCanvasUI>().OnClickPlayCampaign();
-        Scenes.Frames(2);
-        Scenes.Find<LoadScene>("Level1").ClickLoadGame();
-        Scenes.Until(() => Scenes.Find<PlayerController>() != null);
-        Scenes.Frames(2);
-
-        PlayerController player = Scenes.Find<PlayerController>();
+        PlayerController player = Scenes.PlayLevel(1);
         var tiles = GameObject.Find("Chunk 0 0").transform.Cast<Transform>().GroupBy(t => t.name.Replace("(Clone)", ""));
         Console.WriteLine("level {0} from level{0}.txt: {1}", LoadScene.nameLevel + 1, string.Join(", ", tiles.Select(g => g.Count() + " " + g.Key)));
         Console.WriteLine("enemies by type: {0}, at levels {1}", string.Join(" ", Infor.iCountType), string.Join(" ", Infor.iCountLevelTank));

@@ -35,15 +35,10 @@ public static class Game
         Scenes.Frames(2);
     }
 
-    /// <summary>From the home screen: the campaign button, then the level's button; the Level scene has started.</summary>
+    /// <summary>A fresh game's home screen, then the level through its buttons.</summary>
     public static PlayerController Campaign(int level = 1)
     {
         Home();
-        Scenes.Find<MultiplayerCanvasUI>().OnClickPlayCampaign();
-        Scenes.Frames(2);
-        Scenes.Find<LoadScene>("Level" + level).ClickLoadGame();
-        Scenes.Until(() => Scenes.Find<PlayerController>() != null);
-        Scenes.Frames(2);
-        return Scenes.Find<PlayerController>();
+        return Scenes.PlayLevel(level);
     }
 }

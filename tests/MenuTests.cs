@@ -196,11 +196,8 @@ public class MenuTests
 
     static void HitBaseOfLevel1()
     {
-        Scenes.Find<MultiplayerCanvasUI>().OnClickPlayCampaign();
-        Scenes.Frames(2);
-        Scenes.Find<LoadScene>("Level1").ClickLoadGame();
-        Scenes.Until(() => Scenes.Find<PlayerController>() != null);
-        Scenes.Frames(5);
+        Scenes.PlayLevel(1);
+        Scenes.Frames(3);
         GameObject bullet = new GameObject("Bullet");
         bullet.tag = "Bullet";
         bullet.transform.position = GameObject.Find("Base").transform.position;

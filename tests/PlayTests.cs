@@ -57,12 +57,7 @@ public class PlayTests
     {
         Game.Home();
         GameData.Instate.Joystick = 1;
-        Scenes.Find<MultiplayerCanvasUI>().OnClickPlayCampaign();
-        Scenes.Frames(2);
-        Scenes.Find<LoadScene>("Level1").ClickLoadGame();
-        Scenes.Until(() => Scenes.Find<PlayerController>() != null);
-        Scenes.Frames(2);
-        PlayerController player = Scenes.Find<PlayerController>();
+        PlayerController player = Scenes.PlayLevel(1);
         Assert.Null(Scenes.Find<VCDPadBase>());
 
         foreach (var turn in new[] { new { h = 0f, v = 1f, z = 0f }, new { h = 1f, v = 0.2f, z = 270f }, new { h = 0f, v = -1f, z = 180f }, new { h = -1f, v = 0f, z = 90f } })
