@@ -3,13 +3,13 @@ using UnityEngine;
 public class MenuManagerFooter : MonoBehaviour
 {
     /// <summary>
-    /// Toggles a panel: a shown one hides and is deactivated once hidden, any other is shown.
+    /// Toggles a panel through its Animator: a shown one plays "Hide" and stays active, any other is shown.
     /// </summary>
     public void OnClickButton(Animator anim)
     {
         if (anim.gameObject.activeSelf && anim.GetCurrentAnimatorStateInfo(0).IsName("Show"))
         {
-            ManagerAnimation.HidePopup(anim, null, () => StartCoroutine(ManagerAnimation.DeactiveObj(anim, null)));
+            ManagerAnimation.HidePopup(anim, null, () => { });
         }
         else
         {

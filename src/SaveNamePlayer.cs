@@ -17,10 +17,12 @@ public class SaveNamePlayer : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		// Both branches hide the name popup, so it starts hidden whether or not "IsFirst" is set.
+		// Shows the stored name and follows its changes; the name popup shows only while "IsFirst" is not set.
+		GameData.Instate.NameChangedEvent += GetName;
+		GetName(GameData.Instate.NamePlayer);
 		if (!PlayerPrefs.HasKey("IsFirst"))
 		{
-			popupSetName.SetActive(false);
+			popupSetName.SetActive(true);
 		}
 		else
 		{
@@ -30,9 +32,11 @@ public class SaveNamePlayer : MonoBehaviour
 
 	public void SetName()
 	{
+		GameData.Instate.NamePlayer = name.text;
 	}
 	public void SetNameFirst()
 	{
+		GameData.Instate.NamePlayer = fisrtName.text;
 	}
 	
 	public void GetName(string name)

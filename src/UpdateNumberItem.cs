@@ -13,9 +13,9 @@ public class UpdateNumberItem : MonoBehaviour
     Text armor;
     [SerializeField]
     Text bomb;
-	void Start () 
+	void OnEnable () 
     {
-        // Subscribes before the first fill, so every later change reaches the labels.
+        // Subscribes and fills the labels each time the shop is enabled, so every later change reaches them.
         GameData.Instate.OnCoinChangedEvent += CoinUpdate;
         GameData.Instate.OnStrongChangedEvent += StrongUpdate;
         GameData.Instate.OnBombChangedEvent += BombUpdate;

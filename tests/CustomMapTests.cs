@@ -79,6 +79,10 @@ public class CustomMapTests
         Assert.Equal("Map1", ListCusomMap.KeyMap);
         Assert.Equal(new[] { 9, 3, 12 }, new[] { Sprite(1, 1), Sprite(1, 2), Sprite(5, 5) });
         Assert.Equal(1, draw.data[1, 2]);
+        items = OpenList(manage);
+        items[1].OnClickPlayCustomMap();
+        Assert.Equal("Map2", ListCusomMap.KeyMap);
+        Assert.Equal(new[] { 0, 0, 3 }, new[] { draw.data[1, 1], draw.data[1, 2], draw.data[5, 5] });
 
         AskToDelMapCustom ask = Scenes.Find<AskToDelMapCustom>();
         items = OpenList(manage);
@@ -90,6 +94,9 @@ public class CustomMapTests
         Assert.False(File.Exists(Data + "Map2.txt") || File.Exists(Data + "Map2.png"));
         Assert.Equal("Map1 ", PlayerPrefs.GetString("ListMap"));
         Assert.Single(Scenes.Find<InstantiateListCustomMap>().listMap);
+        items[0].OnClickPlayCustomMap();
+        Assert.Equal("Map1", ListCusomMap.KeyMap);
+        Assert.Equal(new[] { 9, 3, 12 }, new[] { Sprite(1, 1), Sprite(1, 2), Sprite(5, 5) });
 
         GameObject grid = Scenes.Find<ShowHideGrid>().grid;
         Scenes.Find<ShowHideGrid>().gameObject.SendMessage("OnMouseDown");
@@ -100,7 +107,10 @@ public class CustomMapTests
         manage.OnClickBack();
         Assert.True(Scenes.Until(() => SceneManager.GetActiveScene().name == "HomeScreen"));
         Scenes.Frames(2);
-        Assert.Equal("Map 1", Scenes.Find<InstantiateListCustomMap>("ListMap").listMap.Single().name);
+        GameObject listed = Scenes.Find<InstantiateListCustomMap>("ListMap").listMap.Single();
+        Assert.Equal("Map 1", listed.name);
+        Texture2D thumbnail = listed.transform.FindChild("Image").GetComponent<UnityEngine.UI.Image>().sprite.texture;
+        Assert.Equal(new[] { Infor.texture.width, Screen.height }, new[] { thumbnail.width, thumbnail.height });
         Assert.Empty(EngineHost.Exceptions);
     }
 

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using DarkTonic.MasterAudio;
 using JALMENIA.Models;
 using JALMENIA.Pattern;
 using JALMENIA.Util;
+using StbImageSharp;
 using UnityEngine;
 
 public class HelperTests
@@ -132,6 +135,28 @@ public class HelperTests
         Assert.Equal(7, read.texture.width);
         Assert.Equal(3, read.texture.height);
         Assert.Same(read.texture, read.texture.ToSprite().texture);
+
+        // An RGB picture with filtered rows, as image tools write it, served from this machine.
+        byte[] rgb = new byte[5 * 4 * 3];
+        for (int i = 0; i < rgb.Length; i++) rgb[i] = (byte)(i * 7);
+        var png = new MemoryStream();
+        new StbImageWriteSharp.ImageWriter().WritePng(rgb, 5, 4, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        var server = new HttpListener();
+        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        server.Start();
+        server.GetContextAsync().ContinueWith(c => { c.Result.Response.OutputStream.Write(png.ToArray()); c.Result.Response.Close(); });
+        Texture2D web = null;
+        Loader.LoadWebTexture("http://127.0.0.1:" + port + "/map.png", t => web = t);
+        Assert.True(NetworkTests.Wait(() => web != null));
+        server.Stop();
+        SaveReadPicture.SavePicture(web, path);
+        ImageResult saved = ImageResult.FromMemory(File.ReadAllBytes(path), StbImageSharp.ColorComponents.RedGreenBlue);
+        Assert.Equal(new[] { 5, 4, 5, 4 }, new[] { web.width, web.height, saved.Width, saved.Height });
+        Assert.Equal(rgb, saved.Data);
         SaveReadPicture.DeleteFile(path);
         Assert.False(File.Exists(path));
         Assert.Empty(EngineHost.Exceptions);

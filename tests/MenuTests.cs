@@ -106,7 +106,7 @@ public class MenuTests
         Assert.True(rate.GetCurrentAnimatorStateInfo(0).IsName("Show"));
         footer.OnClickButton(rate);
         Scenes.Frames(1);
-        Assert.False(rate.gameObject.activeSelf);
+        Assert.True(rate.gameObject.activeSelf && rate.GetCurrentAnimatorStateInfo(0).IsName("Hide"));
 
         Scenes.Find<MultiplayerCanvasUI>().OnClickPlayCampaign();
         Scenes.Frames(1);
@@ -231,15 +231,20 @@ public class MenuTests
         size.SliderTransence();
         Assert.Equal(0.4f, size.Image2.GetComponent<Image>().color.a);
         SaveNamePlayer name = Setting<SaveNamePlayer>();
-        name.GetName("Ann");
-        Assert.Equal("Ann Ann", Scenes.Find<Text>("GetName").text + " " + Scenes.Find<Text>("NameLabel").text);
         GameObject popup = name.transform.FindChild("PopupName").gameObject;
-        popup.SetActive(true);
+        Assert.True(popup.activeSelf);
+        name.SetNameFirst();
         name.ClickOk();
         Assert.True(popup.activeSelf && !PlayerPrefs.HasKey("IsFirst"));
         Scenes.Find<Text>("FirstName").text = "Ann";
+        name.SetNameFirst();
         name.ClickOk();
         Assert.False(popup.activeSelf);
+        Assert.Equal("Ann Ann", Scenes.Find<Text>("GetName").text + " " + Scenes.Find<Text>("NameLabel").text);
+        Scenes.Find<Text>("Name").text = "Bob";
+        name.SetName();
+        EventHandler.Instance.ConnectedToHost.Send("Guest");
+        Assert.Equal("Bob Bob Bob", Scenes.Find<Text>("GetName").text + " " + Scenes.Find<Text>("NameLabel").text + " " + Scenes.Find<Text>("NamePlayer1").text);
 
         MasterAudio.MixerMuted = MasterAudio.PlaylistsMuted = false;
         Scenes.Load("HomeScreen");
@@ -250,6 +255,8 @@ public class MenuTests
         Assert.True(Setting<SetVibration>().vibration.isOn);
         Assert.Equal(0.4f, GameData.Instate.Translucent);
         Assert.Equal(1, PlayerPrefs.GetInt("IsFirst"));
+        Assert.False(Setting<SaveNamePlayer>().transform.FindChild("PopupName").gameObject.activeSelf);
+        Assert.Equal("Bob Bob", Scenes.Find<Text>("GetName").text + " " + Scenes.Find<Text>("NameLabel").text);
 
         int vibrations = Vibration.Count;
         CnControls.CnInputManager.SetAxis("Horizontal", -1f);
@@ -271,6 +278,11 @@ public class MenuTests
     {
         Game.Home();
         BtnFooterHomeScreen menu = Scenes.Find<BtnFooterHomeScreen>();
+        menu.OnClickShop();
+        menu.OnClickBackOfShop();
+        Scenes.Frames(1);
+        Assert.False(Active("ShopBG"));
+        menu.OnClickShop();
         menu.ShowRewardBasedVideo();
         Scenes.Frames(10);
         Assert.Equal("100", Scenes.Find<Text>("Coin").text);
@@ -317,7 +329,7 @@ public class MenuTests
         menu.Rate();
         Scenes.Frames(1);
         Assert.Equal(1, PlayerPrefs.GetInt("IsRated"));
-        Assert.False(rate.gameObject.activeSelf);
+        Assert.True(rate.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Hide"));
         Assert.Empty(EngineHost.OpenedUrls);
         try
         {

@@ -1,14 +1,14 @@
 // Stand-in for the Unity engine's renderer and media types (Texture, Texture2D, RenderTexture,
 // Camera, Sprite, Font, Animator, WWW). Nothing is drawn: cameras leave blank pixels, but
-// Texture2D keeps real pixels, EncodeToPNG writes a real PNG and LoadImage reads one back.
+// Texture2D keeps real pixels; EncodeToPNG and LoadImage hand on to StbImageWriteSharp and StbImageSharp.
 // Animators have no controllers: Play sets the state, and a state without a clip ends at once.
 // WWW is a real HTTP GET in the background.
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
+using StbImageSharp;
 
 namespace UnityEngine
 {
@@ -52,83 +52,35 @@ namespace UnityEngine
 
         public void Apply() { }
 
+        /// <summary>Rows are kept bottom-up, as the engine keeps them; a PNG holds them top-down.</summary>
+        byte[] Flipped(byte[] rows)
+        {
+            byte[] flipped = new byte[width * height * 4];
+            for (int y = 0; y < height; y++) Array.Copy(rows, y * width * 4, flipped, (height - 1 - y) * width * 4, width * 4);
+            return flipped;
+        }
+
         public byte[] EncodeToPNG()
         {
-            var raw = new MemoryStream();
-            for (int y = height - 1; y >= 0; y--)
-            {
-                raw.WriteByte(0);
-                raw.Write(pixels, y * width * 4, width * 4);
-            }
             var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
-            var header = new MemoryStream();
-            WriteInt(header, width);
-            WriteInt(header, height);
-            header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
-            Chunk(png, "IHDR", header.ToArray());
-            var data = new MemoryStream();
-            using (var z = new ZLibStream(data, CompressionLevel.Optimal, true)) z.Write(raw.ToArray(), 0, (int)raw.Length);
-            Chunk(png, "IDAT", data.ToArray());
-            Chunk(png, "IEND", new byte[0]);
+            new StbImageWriteSharp.ImageWriter().WritePng(Flipped(pixels), width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, png);
             return png.ToArray();
         }
 
-        /// <summary>Reads an 8-bit RGBA PNG without filters, as EncodeToPNG writes; false for anything else.</summary>
+        /// <summary>Decodes a PNG or JPEG of any layout to RGBA; false for anything else.</summary>
         public bool LoadImage(byte[] data)
         {
             try
             {
-                int w = ReadInt(data, 16), h = ReadInt(data, 20);
-                if (data[24] != 8 || data[25] != 6) return false;
-                var idat = new MemoryStream();
-                for (int at = 8; at < data.Length; at += ReadInt(data, at) + 12)
-                {
-                    if (Encoding.ASCII.GetString(data, at + 4, 4) == "IDAT") idat.Write(data, at + 8, ReadInt(data, at));
-                }
-                idat.Position = 0;
-                var raw = new MemoryStream();
-                using (var z = new ZLibStream(idat, CompressionMode.Decompress)) z.CopyTo(raw);
-                byte[] rows = raw.ToArray();
-                Resize(w, h);
-                for (int y = 0; y < h; y++)
-                {
-                    if (rows[y * (w * 4 + 1)] != 0) return false;
-                    Array.Copy(rows, y * (w * 4 + 1) + 1, pixels, (h - 1 - y) * w * 4, w * 4);
-                }
+                ImageResult image = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha);
+                Resize(image.Width, image.Height);
+                pixels = Flipped(image.Data);
                 return true;
             }
             catch (Exception)
             {
                 return false;
             }
-        }
-
-        static void WriteInt(Stream s, int v)
-        {
-            s.WriteByte((byte)(v >> 24));
-            s.WriteByte((byte)(v >> 16));
-            s.WriteByte((byte)(v >> 8));
-            s.WriteByte((byte)v);
-        }
-
-        static int ReadInt(byte[] d, int at) { return d[at] << 24 | d[at + 1] << 16 | d[at + 2] << 8 | d[at + 3]; }
-
-        static void Chunk(Stream png, string type, byte[] body)
-        {
-            byte[] typed = Encoding.ASCII.GetBytes(type + "\0\0\0\0");
-            WriteInt(png, body.Length);
-            var crcInput = new byte[4 + body.Length];
-            Array.Copy(typed, crcInput, 4);
-            Array.Copy(body, 0, crcInput, 4, body.Length);
-            png.Write(crcInput, 0, crcInput.Length);
-            uint crc = 0xFFFFFFFF;
-            foreach (byte b in crcInput)
-            {
-                crc ^= b;
-                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
-            }
-            WriteInt(png, (int)~crc);
         }
     }
 
