@@ -185,16 +185,15 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Caches the app list for roughly six hours, comparing only hour-of-day values (0 to 23), so
-	/// 23 versus 4 counts as 19 hours apart and refetches.
+	/// Caches the app list for roughly six hours, counted in whole hours since the year 1, so a list
+	/// fetched on another day is fetched again.
 	/// </summary>
 	public void loadPakage()
 	{
-		// A stored hour of 0 reads the same as a missing key, so midnight saves always force a
-		// download.
+		// A missing key reads 0 and forces a download.
 		if (PlayerPrefs.GetInt("timeSystem") != 0)
 		{
-			int currentDate = System.DateTime.Now.Hour;
+			int currentDate = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerHour);
 			int oldTime = PlayerPrefs.GetInt("timeSystem");
 			Debug.Log("currentDate: " + currentDate);
 			Debug.Log("oldTime: " + oldTime);
@@ -205,7 +204,7 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 				StartCoroutine(gogo());
 				// The hour is stored as soon as the download starts, so a failed download still
 				// suppresses refetching until the window passes or the cache file is missing.
-				PlayerPrefs.SetInt("timeSystem", System.DateTime.Now.Hour);		
+				PlayerPrefs.SetInt("timeSystem", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerHour));		
 			}
 			else
 			{
@@ -228,7 +227,7 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 		{
 			Debug.Log("chua co timeSystem: ");
 			StartCoroutine(gogo());
-			PlayerPrefs.SetInt("timeSystem", System.DateTime.Now.Hour);
+			PlayerPrefs.SetInt("timeSystem", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerHour));
 		}
 		
 	}

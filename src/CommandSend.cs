@@ -9,10 +9,10 @@ public class CommandSend : GARLAVIOTankBase {
 
     private NetworkEventHandler eventHandler;
 
-    private void Start()
+    private void OnEnable()
     {
-        // Registers only if a NetworkEventHandler is in the scene when this starts; if none is
-        // found, no messages arrive.
+        // Registers each time this is enabled, if a NetworkEventHandler is in the scene then; if
+        // none is found, no messages arrive.
         eventHandler = (NetworkEventHandler) FindObjectOfType(typeof(NetworkEventHandler));
         if(eventHandler != null)
         {

@@ -31,6 +31,8 @@ public class InstantiateListCustomMap : MonoBehaviour {
 		
 		if(ListCusomMap.GetCount == 0)
 		{
+			// No map left: UpdateName narrows the content to its padding.
+			UpdateName();
 			return;
 		}
 

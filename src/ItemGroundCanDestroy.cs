@@ -21,7 +21,7 @@ public class ItemGroundCanDestroy : ItemGround
         if (_dameage < 2)
         {
             //Kiểm tra đạn có hướng lên xuông không
-            if (newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, -2f, 2f) || newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, 178f, 181f))
+            if (newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, -2f, 2f) || newBullet.transform.rotation.eulerAngles.z >= 358f || newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, 178f, 181f))
             {
                 //Tạo vụ nổ tại vị trí đạn trúng trên trục hoành nhưng lấy điểm của object gán lên trên đó.
                 //Gán luôn sát thương cho Explosion
@@ -41,10 +41,10 @@ public class ItemGroundCanDestroy : ItemGround
         else
         {
             // Same vertical test as above; the offset is applied along the bullet's travel axis.
-            if (newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, -2f, 2f) || newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, 178f, 181f))
+            if (newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, -2f, 2f) || newBullet.transform.rotation.eulerAngles.z >= 358f || newBullet.transform.rotation.eulerAngles.z == Mathf.Clamp(newBullet.transform.rotation.eulerAngles.z, 178f, 181f))
             {
                 //Kiểm tra xem có nếu hướng đan hướng lên hay không, hướng lên sourse = 1, ngược lại -1
-                int sourse = newBullet.transform.rotation.eulerAngles.z == 0f ? 1 : -1;
+                int sourse = newBullet.transform.rotation.eulerAngles.z == 0f || newBullet.transform.rotation.eulerAngles.z >= 358f ? 1 : -1;
                 //Nếu Dame hơn 2 và vụ nổ gây theo chiều đứng thẩng người chơi đứng trên hay phía dưới thành.
                 //Tạo vụ nổ tại vị trí đạn trúng trên trục hoành nhưng lấy điểm của object gán lên trên đó.
                 //Cộng thêm 0.2 điểm tọa độ của vieient kaienj, nếu hướng lên thì lấy tung cộng thêm 0.2, nếu hướng xuống thì lấy tung trừ đi 0.2

@@ -34,8 +34,8 @@ public class JoyStickDirection
     {
         //Tính góc nhân vật so với 1 góc cần tính
         float x = Vector2.Angle(Vector2.up, new Vector2(CnInputManager.GetAxis("Horizontal"), CnInputManager.GetAxis("Vertical")));
-        // Down accepts 136–180° from up. Readings between 135° and 136° match neither Up nor Down.
-        float offset = Mathf.Clamp(x, 136f, 180f);
+        // Down accepts 135–180° from up, as Left does from right.
+        float offset = Mathf.Clamp(x, 135f, 180f);
         //Nếu bằng nhau, tức là nhân vật đang tương tác với 1 góc. tìm hiểu bài toán vector là hiếu
         if (x == offset)
         {

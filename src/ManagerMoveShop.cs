@@ -142,12 +142,13 @@ public class ManagerMoveShop : MonoBehaviour
     {
         for (int i = 0; i < ItemsArray.Length; i++)
         {
-            // Absolute local-space distances, unlike the signed world-space values Update writes.
+            // Signed local-space distances place the item (positive right of the center); they are
+            // then made absolute for ItemNearCenter.
             DistanceItemToCenter[i] = ItemsArray[i].transform.localPosition.x - Center.transform.localPosition.x;
 
-            DistanceItemToCenter[i] = Mathf.Abs(DistanceItemToCenter[i]);
-
             SetPositionItem(i);
+
+            DistanceItemToCenter[i] = Mathf.Abs(DistanceItemToCenter[i]);
         }
     }
     public void MoveItemToCenter(float position)

@@ -58,7 +58,7 @@ public class PopUpCustomMap : MonoBehaviour
                 break;
             case "PlayTest":
                 content = "SAVE MAP AND PLAY.\nARE YOU SURE THAT?";
-                ShowPopup(content, TittleSave, TittleNew);
+                ShowPopup(content, TittleSave, TittleNew, TittleSavePlay);
                 break;
             default:
                 break;

@@ -91,7 +91,7 @@ public class HelperTests
     }
 
     [Fact]
-    public void SingletonsCreateOrReuseAndAreGoneAfterADestroy()
+    public void SingletonsCreateOrReuseAndAreFoundAgainAfterADestroy()
     {
         Game.Fresh();
         Made made = Made.Instance;
@@ -103,8 +103,10 @@ public class HelperTests
         Assert.Same(placed, Placed.Instance);
         UnityEngine.Object.Destroy(placed.gameObject);
         Scenes.Frames(1);
-        Assert.Null(Placed.Instance);
         Assert.Empty(EngineHost.FindAll<Placed>());
+        Placed again = Placed.Instance;
+        Assert.NotNull(again);
+        Assert.NotSame(placed, again);
 
         Assert.NotNull(Plain.Instance);
         Assert.Same(Plain.Instance, Plain.Instance);

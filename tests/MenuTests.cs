@@ -314,6 +314,12 @@ public class MenuTests
         shop.ClickPrevious();
         Scenes.Frames(16);
         Assert.Equal(new[] { 0f, 100f, 200f, -100f }, items());
+
+        // After a slide, an item beyond the range on the left wraps round to the right.
+        shop.ItemsArray[3].transform.localPosition = new Vector3(-300f, 0f, 0f);
+        new SlidedState(shop).Update();
+        Assert.Equal(100f, shop.ItemsArray[3].transform.localPosition.x, 3);
+        Assert.Equal(0, shop.indexMin);
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -353,7 +359,6 @@ public class MenuTests
         Assert.Contains("ERROR: ", Logged(menu.More, "ERROR: "));
         Assert.True(PlayerPrefs.HasKey("timeSystem") && !File.Exists(cache));
         Assert.Empty(EngineHost.OpenedUrls);
-        PlayerPrefs.SetInt("timeSystem", Math.Clamp(DateTime.Now.Hour, 1, 22));
         File.WriteAllText(cache, "[{\"package\": \"DevA\"}, {\"package\": \"DevB\"}]");
         menu.More();
         Assert.Contains(Assert.Single(EngineHost.OpenedUrls), new[] { "DevA", "DevB" }.Select(id => "https://play.google.com/store/apps/developer?id=" + id));

@@ -96,6 +96,13 @@ public class NetworkTests
         Assert.Equal("Guest", Label("NamePlayer2"));
         Assert.Equal("Host", Label("NamePlayer1"));
 
+        // Both slots filled: the second ready report runs both callbacks.
+        int ready = 0;
+        manager.CheckForReady(() => ready++);
+        Assert.Equal(0, ready);
+        manager.CheckForReady(() => ready++);
+        Assert.Equal(2, ready);
+
         Animator curtain = LoadingScene.instance.GetComponent<Animator>();
         Assert.False(curtain.GetCurrentAnimatorStateInfo(0).IsName("Close"));
         guest.CallRpcLoading();
@@ -170,6 +177,9 @@ public class NetworkTests
         tank.gameObject.SetActive(false);
         hub.Bomb.Send();
         Assert.Equal(1, tank.bombs);
+        tank.gameObject.SetActive(true);
+        hub.Bomb.Send();
+        Assert.Equal(2, tank.bombs);
         Assert.Empty(EngineHost.Exceptions);
     }
 }

@@ -68,14 +68,14 @@ public class MultiplayerManager : NetworkLobbyManager
     /// Counts one ready report per call and queues its callback. Filled slots are counted up to the
     /// first empty slot; when the reports match that count, every queued callback runs once and the
     /// counters reset. With two filled slots and a third empty, the second call fires both
-    /// callbacks. If no slot is empty, the loop never reaches the check and nothing fires.
+    /// callbacks. When every slot is filled, the empty slot added after them ends the count.
     /// </summary>
     public void CheckForReady(Action callback)
     {
         numbersPlayerReady++;
         allReadyReadyCallback += callback;
         var pl = 0;
-        foreach (var slot in lobbySlots)
+        foreach (var slot in lobbySlots.Concat(new NetworkLobbyPlayer[1]))
         {
             if (slot)
             {
@@ -276,8 +276,7 @@ public class MultiplayerManager : NetworkLobbyManager
     #endregion
     public override void OnLobbyClientDisconnect(NetworkConnection conn)
     {
-        // Calls the base connect handler rather than the disconnect one.
-        base.OnLobbyClientConnect(conn);
+        base.OnLobbyClientDisconnect(conn);
         if (!isServer)
         {
             // Freezes gameplay until the popup is closed; Close restores the time scale to 1.

@@ -28,8 +28,8 @@ namespace JALMENIA.Pattern
         {
             get
             {
-                // After any instance is destroyed or the app quits, this returns null for the rest
-                // of the run, so callers must check for null.
+                // After the app quits, this returns null for the rest of the run, so callers must
+                // check for null.
                 if (applicationIsQuitting)
                 {
                     return null;
@@ -79,10 +79,8 @@ namespace JALMENIA.Pattern
 
         protected virtual void OnDestroy()
         {
+            // A destroyed instance is found or created again on the next use of Instance.
             _instance = null;
-            // Destroying any instance also sets the quitting flag, so Instance stops returning
-            // objects from then on.
-            applicationIsQuitting = true;
         }
 
         protected virtual void OnApplicationQuit()
