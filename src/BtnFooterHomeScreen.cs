@@ -204,7 +204,7 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 				StartCoroutine(gogo());
 				// The hour is stored as soon as the download starts, so a failed download still
 				// suppresses refetching until the window passes or the cache file is missing.
-				PlayerPrefs.SetInt("timeSystem", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerHour));		
+				PlayerPrefs.SetInt("timeSystem", currentDate);		
 			}
 			else
 			{
