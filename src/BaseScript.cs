@@ -47,7 +47,7 @@ public class BaseScript : GARLAVIOTankBase {
 		}
 		else
 		{
-			((BaseScript)(object)obj).RpcBaseToDead();
+			((BaseScript)obj).RpcBaseToDead();
 		}
 	}
 

@@ -392,7 +392,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).CmdGetLevel();
+			((Enemy)obj).CmdGetLevel();
 		}
 	}
 
@@ -426,7 +426,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcSetLevel((int)reader.ReadPackedUInt32());
+			((Enemy)obj).RpcSetLevel((int)reader.ReadPackedUInt32());
 		}
 	}
 
@@ -438,7 +438,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcStartDir();
+			((Enemy)obj).RpcStartDir();
 		}
 	}
 
@@ -450,7 +450,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcBomb();
+			((Enemy)obj).RpcBomb();
 		}
 	}
 
@@ -462,7 +462,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcStartStun();
+			((Enemy)obj).RpcStartStun();
 		}
 	}
 
@@ -474,7 +474,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcMove(reader.ReadSingle(), reader.ReadSingle(), (int)reader.ReadPackedUInt32(), reader.ReadSingle(), reader.ReadSingle());
+			((Enemy)obj).RpcMove(reader.ReadSingle(), reader.ReadSingle(), (int)reader.ReadPackedUInt32(), reader.ReadSingle(), reader.ReadSingle());
 		}
 	}
 
@@ -486,7 +486,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcShoot();
+			((Enemy)obj).RpcShoot();
 		}
 	}
 
@@ -498,7 +498,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcStunPlayer();
+			((Enemy)obj).RpcStunPlayer();
 		}
 	}
 
@@ -510,7 +510,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		else
 		{
-			((Enemy)(object)obj).RpcBombPlayer();
+			((Enemy)obj).RpcBombPlayer();
 		}
 	}
 

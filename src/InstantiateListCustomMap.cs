@@ -38,7 +38,7 @@ public class InstantiateListCustomMap : MonoBehaviour {
 
 		for (int i =0; i < numberMap; i ++)
 		{
-			GameObject obj =(GameObject)Instantiate(PrefabsCustomMap);
+			GameObject obj = Instantiate(PrefabsCustomMap);
 			obj.GetComponent<IdSelectMap>().IdPopup = ListCusomMap.ListCustomMap[i];
 			obj.transform.parent = Parent.transform;
 			obj.transform.name = "Map " + (i + 1);

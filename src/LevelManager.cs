@@ -68,7 +68,7 @@ public class LevelManager : GARLAVIOTankBase {
 		}
 		else
 		{
-			((LevelManager)(object)obj).RpcVictory();
+			((LevelManager)obj).RpcVictory();
 		}
 	}
 

@@ -44,7 +44,7 @@ public class MultiNetworkLobbyPlayer : NetworkLobbyPlayer
 		}
 		else
 		{
-			((MultiNetworkLobbyPlayer)(object)obj).CmdNamePlayer(reader.ReadString());
+			((MultiNetworkLobbyPlayer)obj).CmdNamePlayer(reader.ReadString());
 		}
 	}
 
@@ -78,7 +78,7 @@ public class MultiNetworkLobbyPlayer : NetworkLobbyPlayer
 		}
 		else
 		{
-			((MultiNetworkLobbyPlayer)(object)obj).RpcLoading();
+			((MultiNetworkLobbyPlayer)obj).RpcLoading();
 		}
 	}
 

@@ -129,7 +129,7 @@ public class MultiplayerManager : NetworkLobbyManager
         network.isConnected = false;
         if (network._UpdClinet != null)
         {
-            (network._UpdClinet).Close();
+            network._UpdClinet.Close();
         }
         // Removes the controllers before the player list is dropped, so no controller outlives the
         // session.
@@ -164,7 +164,7 @@ public class MultiplayerManager : NetworkLobbyManager
     }
     void OnMessage_StartGame()
     {
-        Array.ForEach(lobbySlots, new Action<NetworkLobbyPlayer>(a =>
+        Array.ForEach(lobbySlots, a =>
         {
             if (a)
             {
@@ -172,7 +172,7 @@ public class MultiplayerManager : NetworkLobbyManager
                 // Each filled slot gets a loading RPC before the popup closes and the game starts.
                 lobby.CallRpcLoading();
             }
-        }));
+        });
         LoadingScene.instance.ClosePopUp(StartGame);
     }
     void OnMessage_ReplayGame()
