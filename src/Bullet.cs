@@ -55,7 +55,7 @@ public class Bullet : MonoBehaviour, IApplyDamage
     {
         // The hit effect spawns slightly ahead of the bullet. Any collider, damageable or not,
         // destroys the bullet.
-        var obj = Instantiate(effect, transform.position + transform.up * 0.05f, Quaternion.identity) as GameObject;
+        Instantiate(effect, transform.position + transform.up * 0.05f, Quaternion.identity);
 
         var ab = col.GetComponent(typeof(IApplyDamage)) as IApplyDamage;
         if (ab != null)

@@ -19,7 +19,7 @@ public class BulletPlayer : Bullet
             // shooter. Non-player hits fall back to damage.
             if (_player != (PlayerController)parent)
             {
-                var obj = Instantiate(effect, transform.position + transform.up * 0.05f, Quaternion.identity) as GameObject;
+                Instantiate(effect, transform.position + transform.up * 0.05f, Quaternion.identity);
                 _player.StunByEnemy();
                 Destroy(gameObject);
             }

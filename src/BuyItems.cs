@@ -9,8 +9,7 @@ public class BuyItems : MonoBehaviour
     {
         // The price is the label of the child Button/Text; int.Parse throws if it is not a plain
         // integer.
-        string txt = transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text;
-        int nb = int.Parse(txt);
+        int nb = int.Parse(transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text);
         if (GameData.Instate.Coin >= nb)
         {
             GameData.Instate.Coin -= nb;

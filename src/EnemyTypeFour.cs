@@ -17,9 +17,7 @@ public class EnemyTypeFour : Enemy
 
 	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
 	{
-		bool flag = default(bool);
-		bool result = base.OnSerialize(writer, forceAll);
-		return flag | result;
+		return base.OnSerialize(writer, forceAll);
 	}
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
 	{

@@ -16,9 +16,7 @@ public class EnemyTypeTwo : Enemy
 	}
 	public override bool OnSerialize(NetworkWriter writer, bool forceAll)
 	{
-		bool flag = default(bool);
-		bool result = base.OnSerialize(writer, forceAll);
-		return flag | result;
+		return base.OnSerialize(writer, forceAll);
 	}
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
 	{

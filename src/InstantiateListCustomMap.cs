@@ -67,8 +67,7 @@ public class InstantiateListCustomMap : MonoBehaviour {
 		foreach (var item in listMap)
 		{
 			item.transform.name = "Map " + (idx + 1);
-			var tmp = item.transform.FindChild("Title").GetComponent<Text>();
-			tmp.text = item.transform.name;
+			item.transform.FindChild("Title").GetComponent<Text>().text = item.transform.name;
 			idx++;
 		}
 		gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(listMap.Count * 386 + 120, 

@@ -107,8 +107,7 @@ public class ManageBtnCustomMap : MonoBehaviour
         Infor.texture = clickSave.SetTexture2D();//set ảnh background
         clickPlay.OnClickPlayTest();//gọi popup
         Infor.stateCreateBoard = CreateBoardStates.CustomMapPlay;//chi ra map được tạo là map cá nhận khi play
-        string playKey = "PlayTest";//gán 1 biến cho key đánh dấu map đang chơi
-        SaveLoadFile.Save(playKey, SaveLoadFile.ArrayToString(drawMap.data));//lưu vào PlayerPrefs
+        SaveLoadFile.Save("PlayTest", SaveLoadFile.ArrayToString(drawMap.data));//lưu vào PlayerPrefs
     }
 
     public void DestroyManager()

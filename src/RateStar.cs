@@ -23,8 +23,7 @@ public class RateStar : MonoBehaviour
 		// Stores IsRated as 1, then opens the store through the first RateButton found in the
 		// scene.
 		PlayerPrefs.SetInt("IsRated", 1);
-		RateButton rateButton = GameObject.FindObjectOfType<RateButton>();
-		rateButton.OnClicked();
+		GameObject.FindObjectOfType<RateButton>().OnClicked();
 		manageAnim.OnClickButton(transform.GetComponent<Animator>());
 	}
 }

@@ -47,7 +47,6 @@ public class ReadWriteFileTxt
     /// <returns></returns>
     public static int[,] ReadFileFromResouces(string fileName)
     {
-        int[,] dataIntRead = new int[26, 26];
         TextAsset txtReader = Resources.Load(fileName) as TextAsset;
 
         StringReader str = new StringReader(txtReader.text);
@@ -60,7 +59,6 @@ public class ReadWriteFileTxt
     /// <returns></returns>
     public static int[,] ReadFileFromPath(string fileName)
     {
-        int[,] dataIntRead = new int[26, 26];
         StreamReader strm = new StreamReader(Application.persistentDataPath + fileName + ".txt");
         StringReader str = new StringReader(strm.ReadToEnd());
         strm.Close();
@@ -99,11 +97,11 @@ public class ReadWriteFileTxt
             for (int y = 0; y < 26; y++)
             {
                 // Each tile id is one character; a value above 9 cannot be stored in this format.
-                int readLine = str.Read(charConvert, 0, charConvert.Length);
+                str.Read(charConvert, 0, charConvert.Length);
                 dataIntRead[x, y] = ((int)char.GetNumericValue(charConvert[0]));
             }
             // Consumes the rest of the row, including the line break.
-            string readNewLine = str.ReadLine();
+            str.ReadLine();
         }
         str.Close();
 

@@ -8,8 +8,7 @@ public static class SaveLoadFile
     }
     public static int[,] Load(string key)
     {
-        string load = PlayerPrefs.GetString(key);
-        return StringToArray(load);
+        return StringToArray(PlayerPrefs.GetString(key));
     }
     /// <summary>
     /// Each cell is written as its decimal digits, giving exactly 676 characters only when every

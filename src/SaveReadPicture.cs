@@ -22,7 +22,6 @@ public static class SaveReadPicture
     {
         Texture2D texture = null;
 
-        Sprite sprite = null;
         byte[] bytesRead = File.ReadAllBytes(path);
 
         // The size is a placeholder; LoadImage resizes the texture to the decoded image.
@@ -33,9 +32,7 @@ public static class SaveReadPicture
         Rect rect = new Rect(0, 0, texture.width, texture.height);
 
         // Pivot at the bottom-left, at 100 pixels per unit.
-        sprite = Sprite.Create(texture, rect, new Vector2(0f, 0f), 100f);
-
-        return sprite;
+        return Sprite.Create(texture, rect, new Vector2(0f, 0f), 100f);
     }
     /// <summary>
     /// xoá file

@@ -18,7 +18,6 @@ public class SplashScreen : MonoBehaviour {
 		yield return new WaitForSeconds (DelaySeconds);
 
 		// SceneName must be a scene included in the build.
-		AsyncOperation async = SceneManager.LoadSceneAsync (SceneName);
-		yield return async;
+		yield return SceneManager.LoadSceneAsync (SceneName);
 	}
 }

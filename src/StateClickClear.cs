@@ -10,7 +10,6 @@ public class StateClickClear : MonoBehaviour
 
     public void ClickClear()
     {
-        GameObject[] noneGameObject = GameObject.FindGameObjectsWithTag("None");
         for (int i = 0; i < drawMap.ObjectNone.Count; i++)
         {
             // Sprite id 12 is the empty tile in the sprite collection.

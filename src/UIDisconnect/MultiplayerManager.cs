@@ -168,9 +168,8 @@ public class MultiplayerManager : NetworkLobbyManager
         {
             if (a)
             {
-                var lobby = a.GetComponent<MultiNetworkLobbyPlayer>();
                 // Each filled slot gets a loading RPC before the popup closes and the game starts.
-                lobby.CallRpcLoading();
+                a.GetComponent<MultiNetworkLobbyPlayer>().CallRpcLoading();
             }
         });
         LoadingScene.instance.ClosePopUp(StartGame);

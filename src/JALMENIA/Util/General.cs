@@ -11,8 +11,7 @@ namespace JALMENIA.Util
         public static void Invoke(float time, Action callback)
         {
             // Each call creates its own GameObject, which is removed after the callback fires.
-            var inv = Models.Invoker.Create();
-            inv.StartInvoke(callback, time);
+            Models.Invoker.Create().StartInvoke(callback, time);
         }
 
         public static T ParseEnum<T>(string value)
@@ -20,8 +19,7 @@ namespace JALMENIA.Util
             try
             {
                 // Matching ignores case, so "Fast" and "fast" parse alike.
-                T enumValue = (T)Enum.Parse(typeof(T), value, true);
-                return enumValue;
+                return (T)Enum.Parse(typeof(T), value, true);
             }
             catch (Exception ex)
             {
