@@ -58,17 +58,17 @@ public class ManageBtnCustomMap : MonoBehaviour
     {
         if (ListCusomMap.GetCount > 0)
         {
-            string temp = ListCusomMap.ListCustomMap[ListCusomMap.GetCount - 1];
-            char[] chars = temp.ToCharArray();
-            string chartransfer = string.Empty;
+            string lastKey = ListCusomMap.ListCustomMap[ListCusomMap.GetCount - 1];
+            char[] chars = lastKey.ToCharArray();
+            string numberText = string.Empty;
             for (int i = 0; i < chars.Length; i++)
             {
                 if (i >= 3)
                 {
-                    chartransfer += chars[i];
+                    numberText += chars[i];
                 }
             }
-            ListCusomMap.NumberKey = int.Parse(chartransfer);
+            ListCusomMap.NumberKey = int.Parse(numberText);
         }
         ListCusomMap.KeyMap = "Map" + (ListCusomMap.NumberKey + 1);
     }

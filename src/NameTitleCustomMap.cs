@@ -23,13 +23,13 @@ public class NameTitleCustomMap : MonoBehaviour {
 		AskToDelMapCustom popup =  GameObject.Find("CustomSelect").GetComponent<AskToDelMapCustom>();
 		popup.CallPopup(() => 
         	{
-				string path= string.Empty;
-				string path2= string.Empty;
+				string picturePath= string.Empty;
+				string mapPath= string.Empty;
 				InstantiateListCustomMap listCustom = transform.parent.GetComponent<InstantiateListCustomMap>();
 				// File paths are built from the key before the entry is removed; after removal the
 				// index would name a different map.
-				path = Application.persistentDataPath + ListCusomMap.GetItems(KeyMap(listCustom)) + ".png";
-				path2 = Application.persistentDataPath + ListCusomMap.GetItems(KeyMap(listCustom)) + ".txt";
+				picturePath = Application.persistentDataPath + ListCusomMap.GetItems(KeyMap(listCustom)) + ".png";
+				mapPath = Application.persistentDataPath + ListCusomMap.GetItems(KeyMap(listCustom)) + ".txt";
 				// Removes at the static index, which the KeyMap calls just above set to this
 				// item's position.
 				ListCusomMap.RemoveItemsList(index);
@@ -37,8 +37,8 @@ public class NameTitleCustomMap : MonoBehaviour {
 				// Renumbering comes after removal so the remaining items are named 1..n without
 				// gaps.
 				listCustom.UpdateName();
-				SaveReadPicture.DeleteFile(path);
-				SaveReadPicture.DeleteFile(path2);
+				SaveReadPicture.DeleteFile(picturePath);
+				SaveReadPicture.DeleteFile(mapPath);
 				Destroy(gameObject);
 				if (ListCusomMap.GetCount== 0)
 				{

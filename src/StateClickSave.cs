@@ -36,32 +36,30 @@ public class StateClickSave : MonoBehaviour
         float x, y;
         float height = 0, widthRender = 0;
         // Get the width of the display screen and multiply by 271/1280 (271 is suitable with screen tank and 1280 is width of resolution)
-        float temp = Screen.width * 271 / 1280;
+        float rightWidth = Screen.width * 271 / 1280;
         //Multiply by 291/1280 (291 is suitable with screen grid square and 1280 is width of resolution)
-        float atemp = Screen.width * 291 / 1280;
+        float leftWidth = Screen.width * 291 / 1280;
 
 
 
-        widthRender = Screen.width - temp - atemp;//trừ 2 vùng bên trái vgà bên phải ở 2 lopse
+        widthRender = Screen.width - rightWidth - leftWidth;//trừ 2 vùng bên trái vgà bên phải ở 2 lopse
         height = Screen.height;
-        x = 0;
-        // The horizontal offset is atemp; x and y are named the other way round, which matters in
-        // the Rect below.
-        y = atemp;
+        x = leftWidth;
+        y = 0;
 
         //tạo một texture mới có kích thước bằng chiều rộng và cao của màn hình
         RenderTexture mTexture = new RenderTexture(Screen.width, Screen.height, 24);
         //Lấy hình ảnh được render trên maincameram
         mainCam.targetTexture = mTexture;
         //Tạo một mới một Texture2D mới
-        Texture2D scr = new Texture2D((int)widthRender, Screen.height, TextureFormat.RGB24, false);
+        Texture2D screenshot = new Texture2D((int)widthRender, Screen.height, TextureFormat.RGB24, false);
 
         // Renders into the RenderTexture explicitly so ReadPixels reads this frame's image instead
         // of the screen.
         mainCam.Render();
         //Đọc pixel từ màn hình và ghi vào texture(buffer)
         RenderTexture.active = mTexture;
-        scr.ReadPixels(new Rect(y, x, widthRender, height), 0, 0);
+        screenshot.ReadPixels(new Rect(x, y, widthRender, height), 0, 0);
 
         // Both targets are reset before Destroy so the camera does not keep rendering into a freed
         // texture.
@@ -70,6 +68,6 @@ public class StateClickSave : MonoBehaviour
 
         Destroy(mTexture);
 
-        return scr;
+        return screenshot;
     }
 }
