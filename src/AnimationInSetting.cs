@@ -24,20 +24,20 @@ public class AnimationInSetting : MonoBehaviour
 		AnimeBtn(Music, Shake);
 		SizeBtn(BtnShake, BtnMusic);
 	}
-	void AnimeBtn(GameObject g1,GameObject g2)
+	void AnimeBtn(GameObject hidden,GameObject shown)
 	{
-		// g1 is deactivated only after its 0.1s collapse, and g2 is activated then while its 0.2s
+		// hidden is deactivated only after its 0.1s collapse, and shown is activated then while its 0.2s
 		// grow is running.
-		g1.transform.DOScaleY(0, 0.1f).OnComplete(()=> {
-			g2.SetActive(true);
-			g1.SetActive(false);
+		hidden.transform.DOScaleY(0, 0.1f).OnComplete(()=> {
+			shown.SetActive(true);
+			hidden.SetActive(false);
 		});
-		g2.transform.DOScaleY(1,0.2f);
+		shown.transform.DOScaleY(1,0.2f);
 	}
-	void SizeBtn(GameObject g1,GameObject g2)
+	void SizeBtn(GameObject selected,GameObject other)
 	{
 		// The selected tab button shows at 1.2 scale.
-		g1.transform.localScale = new Vector3(1.2f, 1.2f, 1);   
-		g2.transform.localScale = new Vector3(1, 1, 1);   
+		selected.transform.localScale = new Vector3(1.2f, 1.2f, 1);   
+		other.transform.localScale = new Vector3(1, 1, 1);   
 	}
 }

@@ -201,7 +201,7 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 			if ((currentDate - oldTime > 6) || (oldTime - currentDate > 6))
 			{
 				Debug.Log("update timeSystem: ");
-				StartCoroutine(gogo());
+				StartCoroutine(DownloadPackages());
 				// The hour is stored as soon as the download starts, so a failed download still
 				// suppresses refetching until the window passes or the cache file is missing.
 				PlayerPrefs.SetInt("timeSystem", currentDate);		
@@ -219,20 +219,20 @@ public class BtnFooterHomeScreen : MonoBehaviour {
 				else
 				{
 					Debug.Log("not Exists file ");
-					StartCoroutine(gogo());
+					StartCoroutine(DownloadPackages());
 				}
 			}
 		}
 		else
 		{
 			Debug.Log("chua co timeSystem: ");
-			StartCoroutine(gogo());
+			StartCoroutine(DownloadPackages());
 			PlayerPrefs.SetInt("timeSystem", (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerHour));
 		}
 		
 	}
 
-	IEnumerator gogo()
+	IEnumerator DownloadPackages()
 	{
 		string url = "https://drive.google.com/uc?export=download&id=YOUR_FILE_ID";
 		WWW www = new WWW (url);

@@ -57,10 +57,10 @@ public class Bullet : MonoBehaviour, IApplyDamage
         // destroys the bullet.
         Instantiate(effect, transform.position + transform.up * 0.05f, Quaternion.identity);
 
-        var ab = col.GetComponent(typeof(IApplyDamage)) as IApplyDamage;
-        if (ab != null)
+        var applyDamage = col.GetComponent(typeof(IApplyDamage)) as IApplyDamage;
+        if (applyDamage != null)
         {
-            ab.ApplyDamage(this, damage);
+            applyDamage.ApplyDamage(this, damage);
         }
         Destroy(gameObject);
     }

@@ -9,10 +9,10 @@ public class BuyItems : MonoBehaviour
     {
         // The price is the label of the child Button/Text; int.Parse throws if it is not a plain
         // integer.
-        int nb = int.Parse(transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text);
-        if (GameData.Instate.Coin >= nb)
+        int price = int.Parse(transform.FindChild("Button").FindChild("Text").GetComponent<Text>().text);
+        if (GameData.Instate.Coin >= price)
         {
-            GameData.Instate.Coin -= nb;
+            GameData.Instate.Coin -= price;
             // The GameObject's own name picks the item, so it must match a case below exactly.
             UpdateNumberItem(transform.name);
         }

@@ -54,10 +54,10 @@ public class ChoiseSize : MonoBehaviour {
 		Large.SetActive (large);
 		Medium.SetActive (medium);
 	}
-	void ScaleImage(float t)
+	void ScaleImage(float scale)
 	{
-		Image1.transform.localScale = new Vector3 (t, t, 1f);
-		Image2.transform.localScale = new Vector3 (t, t, 1f);
+		Image1.transform.localScale = new Vector3 (scale, scale, 1f);
+		Image2.transform.localScale = new Vector3 (scale, scale, 1f);
 	}
 	void Transence()
 	{

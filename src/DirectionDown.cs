@@ -48,26 +48,26 @@ public class DirectionDown : JoyStickDirection, IDirection
 	{
 		if (GameData.Instate.Joystick == 0)
 		{
-			VCDPadBase instance = VCDPadBase.GetInstance("dpad");
+			VCDPadBase dpadBase = VCDPadBase.GetInstance("dpad");
 			// Holding down does nothing; checks go up, left, right, so the first pressed wins.
-			if (instance.Down)
+			if (dpadBase.Down)
 			{
 				return;
 			}
-			if (instance.Up)
+			if (dpadBase.Up)
 			{
 				Up();
 				// Snap after turning so the tank stays on grid lanes.
 				moving.PlayerController.OffsetPosition();
 				return;
 			}
-			if (instance.Left)
+			if (dpadBase.Left)
 			{
 				Left();
 				moving.PlayerController.OffsetPosition();
 				return;
 			}
-			if (instance.Right)
+			if (dpadBase.Right)
 			{
 				Right();
 				moving.PlayerController.OffsetPosition();

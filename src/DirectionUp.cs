@@ -49,27 +49,27 @@ public class DirectionUp : JoyStickDirection, IDirection
 	{
 		if (GameData.Instate.Joystick == 0)
 		{
-			VCDPadBase instance = VCDPadBase.GetInstance("dpad");
+			VCDPadBase dpadBase = VCDPadBase.GetInstance("dpad");
 			// Holding the current direction does nothing; checks go down, left, right, so the
 			// first pressed wins.
-			if (instance.Up)
+			if (dpadBase.Up)
 			{
 				return;
 			}
-			if (instance.Down)
+			if (dpadBase.Down)
 			{
 				Down();
 				// Snap after turning so the tank stays on grid lanes.
 				moving.PlayerController.OffsetPosition();
 				return;
 			}
-			if (instance.Left)
+			if (dpadBase.Left)
 			{
 				Left();
 				moving.PlayerController.OffsetPosition();
 				return;
 			}
-			if (instance.Right)
+			if (dpadBase.Right)
 			{
 				Right();
 				moving.PlayerController.OffsetPosition();

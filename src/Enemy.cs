@@ -239,8 +239,8 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		}
 		// Next(1, 100) gives 1-99: 1-20 up (0°), 21-60 down (180°), 61-80 left (90°), 81-99 right
 		// (-90°), so down is twice as likely.
-		int num = _rnd.Next(1, 100);
-		rotationDirection = ((num == Mathf.Clamp(num, 1, 20)) ? 0 : ((num == Mathf.Clamp(num, 21, 60)) ? 180 : ((num != Mathf.Clamp(num, 61, 80)) ? (-90) : 90)));
+		int roll = _rnd.Next(1, 100);
+		rotationDirection = ((roll == Mathf.Clamp(roll, 1, 20)) ? 0 : ((roll == Mathf.Clamp(roll, 21, 60)) ? 180 : ((roll != Mathf.Clamp(roll, 61, 80)) ? (-90) : 90)));
 		// Snapping to the half-unit grid before turning keeps tanks aligned with lanes.
 		transform.position = OffsetPosition();
 		transform.localRotation = Quaternion.Euler(0f, 0f, rotationDirection);
@@ -257,11 +257,11 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 	}
 
 	[ClientRpc]
-	private void RpcMove(float _x, float _y, int _direction, float __x, float __y)
+	private void RpcMove(float _x, float _y, int _direction, float _velocityX, float _velocityY)
 	{
 		transform.position = new Vector2(_x, _y);
 		transform.localRotation = Quaternion.Euler(0f, 0f, _direction);
-		mRigidbody.velocity = new Vector2(__x, __y);
+		mRigidbody.velocity = new Vector2(_velocityX, _velocityY);
 	}
 
 	[ClientRpc]
@@ -576,7 +576,7 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		SendRPCInternal(networkWriter, 0, "RpcStartStun");
 	}
 
-	public void CallRpcMove(float _x, float _y, int _direction, float __x, float __y)
+	public void CallRpcMove(float _x, float _y, int _direction, float _velocityX, float _velocityY)
 	{
 		if (!NetworkServer.active)
 		{
@@ -593,8 +593,8 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 		// Negative angles like -90 go through uint and come back intact through the int cast on
 		// read.
 		networkWriter.WritePackedUInt32((uint)_direction);
-		networkWriter.Write(__x);
-		networkWriter.Write(__y);
+		networkWriter.Write(_velocityX);
+		networkWriter.Write(_velocityY);
 		SendRPCInternal(networkWriter, 0, "RpcMove");
 	}
 
@@ -675,23 +675,23 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 			writer.Write(animName);
 			return true;
 		}
-		bool flag = false;
+		bool wroteDirtyBits = false;
 		// Write and read order must match OnDeserialize: dirty mask first, then animName when bit
 		// 1 is set.
 		if ((syncVarDirtyBits & 1u) != 0u)
 		{
-			if (!flag)
+			if (!wroteDirtyBits)
 			{
 				writer.WritePackedUInt32(syncVarDirtyBits);
-				flag = true;
+				wroteDirtyBits = true;
 			}
 			writer.Write(animName);
 		}
-		if (!flag)
+		if (!wroteDirtyBits)
 		{
 			writer.WritePackedUInt32(syncVarDirtyBits);
 		}
-		return flag | result;
+		return wroteDirtyBits | result;
 	}
 
 	public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -702,8 +702,8 @@ public class Enemy : GARLAVIOTankBase, IApplyDamage
 			animName = reader.ReadString();
 			return;
 		}
-		int num = (int)reader.ReadPackedUInt32();
-		if ((num & 1) != 0)
+		int dirtyBits = (int)reader.ReadPackedUInt32();
+		if ((dirtyBits & 1) != 0)
 		{
 			animName = reader.ReadString();
 		}

@@ -16,11 +16,11 @@ public static class ExtentionMedthod
     /// <summary>
     /// Counts the text up from 0 to endValue after the delay, with a sound on every 100 ms tick.
     /// </summary>
-    public static void EffectString(this tk2dTextMesh value, float endValue, float duration, float delay = 0,
+    public static void EffectString(this tk2dTextMesh textMesh, float endValue, float duration, float delay = 0,
         Action callback = null)
     {
-        value.text = string.Empty;
-        float _value = 0;
+        textMesh.text = string.Empty;
+        float count = 0;
         var isContinue = true;
         // Both timers share this flag, so clearing it ends the count on the next tick.
         Func<long, bool> takeCondition = x => isContinue;
@@ -35,12 +35,12 @@ public static class ExtentionMedthod
                     MasterAudio.PlaySound("score");
                     // duration is the number of ticks, not seconds: 500 over 10 adds 50 per tick
                     // and reaches 500 in about 1 s.
-                    _value += endValue / duration;
-                    value.text = _value.ToString("0");
-                    if (_value >= endValue)
+                    count += endValue / duration;
+                    textMesh.text = count.ToString("0");
+                    if (count >= endValue)
                     {
                         // Writes the exact end value, because the running total can overshoot it.
-                        value.text = endValue.ToString();
+                        textMesh.text = endValue.ToString();
                         if (callback != null)
                         {
                             callback();

@@ -8,7 +8,7 @@ public class Help : MonoBehaviour
 	private Transform center;
 	[SerializeField]
 	private Transform listPage;
-	private Transform[] Obj;
+	private Transform[] pages;
 	private float distanceBetweenPage;
 	private float rangeOffMove;
 	private float[] distancePageToCenter;
@@ -16,31 +16,31 @@ public class Help : MonoBehaviour
 	private void Start () 
 	{
 		int i =0;
-		Obj = new Transform[listPage.childCount];
+		pages = new Transform[listPage.childCount];
 		distancePageToCenter = new float[listPage.childCount];
 
 		foreach (Transform page in listPage)
 		{
-			Obj[i] = page;
+			pages[i] = page;
 			i++;
 		}
 		// Page spacing is taken from the first two children, so listPage needs at least two evenly
 		// spaced pages.
-		distanceBetweenPage = Mathf.Abs(Obj[0].position.x - Obj[1].position.x);
+		distanceBetweenPage = Mathf.Abs(pages[0].position.x - pages[1].position.x);
 		rangeOffMove = -distanceBetweenPage * 2;
 	}
 
 	private void Update ()
 	{
-		for (int i =0; i < Obj.Length; i++)
+		for (int i =0; i < pages.Length; i++)
 		{
-			distancePageToCenter[i] = Obj[i].position.x - center.position.x;
+			distancePageToCenter[i] = pages[i].position.x - center.position.x;
 			// A page that falls more than two spacings left of center wraps to the far right,
 			// which keeps the carousel endless.
 			if (distancePageToCenter[i] < rangeOffMove)
 			{
-				Obj[i].position = new Vector3(Obj[i].position.x + distanceBetweenPage * Obj.Length,
-				Obj[i].position.y ,Obj[i].position.z);
+				pages[i].position = new Vector3(pages[i].position.x + distanceBetweenPage * pages.Length,
+				pages[i].position.y ,pages[i].position.z);
 			}
 		}
 	}

@@ -42,24 +42,24 @@ public class ItemGroundCanDestroy : ItemGround
             // Same vertical test as above; the offset is applied along the bullet's travel axis.
             if (_bullet.transform.rotation.eulerAngles.z == Mathf.Clamp(_bullet.transform.rotation.eulerAngles.z, -2f, 2f) || _bullet.transform.rotation.eulerAngles.z >= 358f || _bullet.transform.rotation.eulerAngles.z == Mathf.Clamp(_bullet.transform.rotation.eulerAngles.z, 178f, 181f))
             {
-                //Kiểm tra xem có nếu hướng đan hướng lên hay không, hướng lên sourse = 1, ngược lại -1
-                int sourse = _bullet.transform.rotation.eulerAngles.z == 0f || _bullet.transform.rotation.eulerAngles.z >= 358f ? 1 : -1;
+                //Kiểm tra xem có nếu hướng đan hướng lên hay không, hướng lên sign = 1, ngược lại -1
+                int sign = _bullet.transform.rotation.eulerAngles.z == 0f || _bullet.transform.rotation.eulerAngles.z >= 358f ? 1 : -1;
                 //Nếu Dame hơn 2 và vụ nổ gây theo chiều đứng thẩng người chơi đứng trên hay phía dưới thành.
                 //Tạo vụ nổ tại vị trí đạn trúng trên trục hoành nhưng lấy điểm của object gán lên trên đó.
                 //Cộng thêm 0.2 điểm tọa độ của vieient kaienj, nếu hướng lên thì lấy tung cộng thêm 0.2, nếu hướng xuống thì lấy tung trừ đi 0.2
                 //Gán luôn sát thương cho Explosion
-                GameObject obj = Instantiate(explosion, new Vector2(_bullet.transform.position.x, this.transform.position.y + 0.2f * sourse), _bullet.transform.rotation) as GameObject;
+                GameObject obj = Instantiate(explosion, new Vector2(_bullet.transform.position.x, this.transform.position.y + 0.2f * sign), _bullet.transform.rotation) as GameObject;
                 obj.GetComponent<Explosion>().Damage = _dameage;
             }
             //Ngược lại là tọa độ hướng trái phải.
             else
             {
-                //Kiểm tra xem có nếu hướng đan hướng trái (90 độ) hay không, nếu có sourse = 1, ngược lại -1
-                int sourse = _bullet.transform.rotation.eulerAngles.z == 90f ? 1 : -1;
+                //Kiểm tra xem có nếu hướng đan hướng trái (90 độ) hay không, nếu có sign = 1, ngược lại -1
+                int sign = _bullet.transform.rotation.eulerAngles.z == 90f ? 1 : -1;
                 //Tạo ra bụi trên trục tung với tận dụng tọa độ Object bắn trúng
-                //Lệch 0.2 điểm trên trục hoành theo sourse.
+                //Lệch 0.2 điểm trên trục hoành theo sign.
                 //Gán luôn sát thương cho Explosion
-                GameObject obj = Instantiate(explosion, new Vector2(this.transform.position.x - 0.2f * sourse, _bullet.transform.position.y), _bullet.transform.rotation) as GameObject;
+                GameObject obj = Instantiate(explosion, new Vector2(this.transform.position.x - 0.2f * sign, _bullet.transform.position.y), _bullet.transform.rotation) as GameObject;
                 obj.GetComponent<Explosion>().Damage = _dameage;
             }
         }

@@ -44,9 +44,9 @@ public class LevelManager : GARLAVIOTankBase {
 		GameData.Instate.NumbersEnemyChangeNotification -= NumbersEnemyChange;
 	}
 
-	void NumbersEnemyChange(int star){
+	void NumbersEnemyChange(int numbersEnemy){
 		// Victory fires on every change at or above 20, not just the first.
-		if(star >= NumbersTank ){
+		if(numbersEnemy >= NumbersTank ){
 			CallRpcVictory();
 		}
 	}

@@ -74,16 +74,16 @@ public class MultiplayerManager : NetworkLobbyManager
     {
         numbersPlayerReady++;
         allReadyReadyCallback += callback;
-        var pl = 0;
+        var filledSlots = 0;
         foreach (var slot in lobbySlots.Concat(new NetworkLobbyPlayer[1]))
         {
             if (slot)
             {
-                pl++;
+                filledSlots++;
             }
             else
             {
-                if (numbersPlayerReady == pl)
+                if (numbersPlayerReady == filledSlots)
                 {
                     // Reset after invoking so a later round starts from zero with no stale
                     // callbacks.
@@ -181,7 +181,7 @@ public class MultiplayerManager : NetworkLobbyManager
         Time.timeScale = 1;
         numbersPlayerReady = 0;
         allReadyReadyCallback = null;
-        var takeUlti = true;
+        var waitingHomeScreen = true;
         var currentLoading = LoadingScene.instance;
         OnMessage_BackToSelectLevel();
         // Returns everyone to the lobby, then watches the network scene name until it becomes the
@@ -189,7 +189,7 @@ public class MultiplayerManager : NetworkLobbyManager
         // and only then restarts the game. Both watches stop themselves through their flags.
         NetworkManager.networkSceneName.ObserveEveryValueChanged(x => x).TakeWhile((x, y) =>
             {
-                return takeUlti;
+                return waitingHomeScreen;
             }).Subscribe(a =>
                 {
                     if (a == "HomeScreen")
@@ -203,7 +203,7 @@ public class MultiplayerManager : NetworkLobbyManager
                                     waittingOfflineScene = false;
                                 }
                             });
-                        takeUlti = false;
+                        waitingHomeScreen = false;
                     }
                 });
 
